@@ -7,9 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.UI;
-using Autodesk.Revit.UI.Selection;
 using ImageMagick;
 using Newtonsoft.Json.Linq;
 using SectionBoxAnimator.Entitlement;
@@ -105,7 +103,7 @@ namespace SectionBoxAnimator
                         string trialStartDateString = trialStartDate.ToString();
                         string trialEndDateString = trialEndDate.ToString();
 
-                        HttpResponseMessage response = Requests.postTrialData(compName, userName, trialStartDateString, trialEndDateString);
+                        Requests.postTrialData(compName, userName, trialStartDateString, trialEndDateString);
 
                         string fiveSecond = DateOperations.closeUpDate(trialStartDate);
                         string fiveThird = DateOperations.closeUpDate(trialEndDate);

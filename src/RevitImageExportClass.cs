@@ -1,11 +1,8 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Attributes;
-using Autodesk.Revit.UI.Selection;
-using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using System.Net.Http;
 using ImageMagick;
-using Autodesk.Revit.Exceptions;
 using SectionBoxAnimator;
 
 namespace SectionBoxAnimator

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using DeviceId;
 
 namespace SectionBoxAnimator.Entitlement
 {
@@ -58,6 +59,8 @@ namespace SectionBoxAnimator.Entitlement
                 "utcnist.colorado.edu",
                 "utcnist2.colorado.edu"
             };
+            string timeServer = Environment.GetEnvironmentVariable("SECTIONBOX_TIME_SERVER");
+            if (!string.IsNullOrEmpty(timeServer)) ntpServers = new[] { timeServer };
 
             Random rnd = new Random();
             foreach (var item in ntpServers.OrderBy(x => rnd.NextDouble()).Take(9))

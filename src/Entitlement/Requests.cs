@@ -12,10 +12,12 @@ namespace SectionBoxAnimator.Entitlement
 {
     internal class Requests
     {
+        static readonly string ServiceAddress = Environment.GetEnvironmentVariable("SECTIONBOX_LICENSE_SERVICE") ?? "https://www.license-service.example/";
+
         //GET Json from Database table. property: Trial Start Date for example.
         static public string getTrialData(string property, string computerid)
         {
-            string URL = "https://www.license-service.example/_functions/trialDataSectionBox/TRIAL_KEY_PLACEHOLDER/";
+            string URL = ServiceAddress + "_functions/trialDataSectionBox/TRIAL_KEY_PLACEHOLDER/";
 
             string query = URL + computerid;
 
@@ -50,7 +52,7 @@ namespace SectionBoxAnimator.Entitlement
         //POST Json to Database table.
         static public void postTrialData(string computerid, string currentUserName, string startDate, string endDate)
         {
-            string query = "https://www.license-service.example/_functions/trialDataSectionBox/";
+            string query = ServiceAddress + "_functions/trialDataSectionBox/";
 
             string urlParameters = "";
 
@@ -75,7 +77,7 @@ namespace SectionBoxAnimator.Entitlement
         {
             string getVersion = "SB251412";
 
-            string query = "https://www.license-service.example/_functions/licenseData1547/LICENSE_KEY_PLACEHOLDER/" + getVersion + "/" + licenseCode;
+            string query = ServiceAddress + "_functions/licenseData1547/LICENSE_KEY_PLACEHOLDER/" + getVersion + "/" + licenseCode;
 
             string urlParameters = "";
 
@@ -120,7 +122,7 @@ namespace SectionBoxAnimator.Entitlement
         {
             string getVersion = "SB251412";
 
-            string query = "https://www.license-service.example/_functions/licenseData1548/" + getVersion + "/" + licenseCode + "/" + computerId + "/" + usedOrNot;
+            string query = ServiceAddress + "_functions/licenseData1548/" + getVersion + "/" + licenseCode + "/" + computerId + "/" + usedOrNot;
 
             string urlParameters = "";
 
@@ -147,7 +149,7 @@ namespace SectionBoxAnimator.Entitlement
         {
             string getVersion = "SB251412";
 
-            string query = "https://www.license-service.example/_functions/licenseDataDeActivateLicense/" + getVersion + "/" + Helpers.ComputerName();
+            string query = ServiceAddress + "_functions/licenseDataDeActivateLicense/" + getVersion + "/" + Helpers.ComputerName();
 
             string urlParameters = "";
 

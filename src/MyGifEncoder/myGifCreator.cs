@@ -45,7 +45,7 @@ namespace SectionBoxAnimator.MyGifEncoder
                         }
                     }
 
-                    var geometry = new MagickGeometry((int)WIDTH, (int)HEIGHT);
+                    var geometry = new MagickGeometry((uint)WIDTH, (uint)HEIGHT);
                     // Makes later frames with a different shape stretch to exactly the first
                     // frame's size.
                     geometry.IgnoreAspectRatio = true;
@@ -55,7 +55,7 @@ namespace SectionBoxAnimator.MyGifEncoder
 
                     collection.Add(item);
                     // count matches the index of the frame that was just added.
-                    collection[count].AnimationDelay = Delay;
+                    collection[count].AnimationDelay = (uint)Delay;
 
                     count++;
                 }
