@@ -117,13 +117,23 @@ namespace SectionBoxAnimator.Tests
         }
 
         [Fact]
-        public void LaterRun_RefusesAnEndedTrialAnotherDeviceAndAClockSetBack()
+        public void LaterRun_RefusesAnEndedTrialEditedFilesAnotherDeviceAndAClockSetBack()
         {
             string device = DeviceIdOperations.machineIdShortString(Helpers.ComputerName());
             DateTime today = DateTime.UtcNow.Date;
 
             WriteTrialState(today.AddDays(-10), today.AddDays(-3), today, device);
             Assert.Equal(Result.Failed, Run(Program.BuildModel(), (typeof(TrialHasEnded), Click("okButton"))).result);
+            Assert.Empty(StoredState());
+
+            WriteTrialState(today, today.AddDays(7), today, device);
+            string trialFile = Path.Combine(StateFolder, "7c596c95-cdaa-487a-8f88-c781f0487a16.txt");
+            string[] lines = File.ReadAllLines(trialFile);
+            lines[1] = lines[1].Substring(0, 7) + (lines[1][7] == 'a' ? 'b' : 'a') + lines[1].Substring(8); // the trial's entry day
+            File.WriteAllLines(trialFile, lines);
+            var edited = Run(Program.BuildModel());
+            Assert.Equal(Result.Failed, edited.result);
+            Assert.Contains("[License Problem]", edited.printed);
             Assert.Empty(StoredState());
 
             WriteTrialState(today, today.AddDays(7), today, "zzzzzz");

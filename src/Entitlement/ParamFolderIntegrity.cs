@@ -163,7 +163,6 @@ namespace SectionBoxAnimator.Entitlement
                 {
                     string fromDate = exFile1data1ch2 + exFile1data1ch1 + exFile1data1ch0;
                     
-                    exemptionIntegrity = true;
 
                     DateTime licenseTime = Entitlement.DateOperations.openUpDate(fromDate);
                     
@@ -218,7 +217,6 @@ namespace SectionBoxAnimator.Entitlement
                 {
                     string fromDate = exFile1data1ch2 + exFile1data1ch1 + exFile1data1ch0;
 
-                    exemptionIntegrity = true;
 
                     DateTime licenseTime = Entitlement.DateOperations.openUpDate(fromDate);
 
@@ -258,7 +256,6 @@ namespace SectionBoxAnimator.Entitlement
                 
                 if (check00)
                 {
-                    exemptionIntegrity = true;
                     return exFile1data1ch0;
                 }
                 else
