@@ -108,7 +108,7 @@ namespace SectionBoxAnimator.Tests
                 (typeof(AnimatorForm), Click("lButton")),
                 (typeof(LicenseInfoForm), form =>
                 {
-                    info = Find<Label>(form, "infoLabel").Text;
+                    info = Find<Label>(form, "messageLabel").Text;
                     Click("okButton")(form);
                 }));
 

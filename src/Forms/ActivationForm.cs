@@ -6,7 +6,7 @@ using SectionBoxAnimator.Entitlement;
 
 namespace SectionBoxAnimator.Forms
 {
-    public class ActivationForm : Form
+    public class ActivationForm : DialogForm
     {
         public bool isAnyActionTaken = false;
         public string ActivationResult;
@@ -18,15 +18,8 @@ namespace SectionBoxAnimator.Forms
         private readonly TextBox emailBox = new TextBox { Name = "emailBox", Location = new Point(110, 15), Width = 250 };
         private readonly TextBox licenseKeyBox = new TextBox { Name = "licenseKeyBox", Location = new Point(110, 45), Width = 250 };
 
-        public ActivationForm()
+        public ActivationForm() : base("SectionBox Animator Activation", 375, 120)
         {
-            Text = "SectionBox Animator Activation";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterScreen;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ClientSize = new Size(375, 120);
-
             var activateButton = new Button { Name = "activateButton", Text = "Activate", Location = new Point(110, 80) };
             var trialButton = new Button { Name = "trialButton", Text = "Start trial", Location = new Point(195, 80) };
             var cancelButton = new Button { Name = "cancelButton", Text = "Cancel", Location = new Point(285, 80) };

@@ -6,7 +6,7 @@ using Point = System.Drawing.Point;
 
 namespace SectionBoxAnimator.Forms
 {
-    public class AnimatorForm : Form
+    public class AnimatorForm : DialogForm
     {
         public string revitUserAddinDateFolderPath;
         public BoundingBoxXYZ sectionBox;
@@ -29,15 +29,8 @@ namespace SectionBoxAnimator.Forms
         private readonly ComboBox directionBox = new ComboBox { Name = "directionBox", DropDownStyle = ComboBoxStyle.DropDownList, Width = 260 };
         private readonly CheckBox reverseBox = new CheckBox { Name = "reverseBox", Text = "Reverse the animation", AutoSize = true };
 
-        public AnimatorForm(bool isItTrialVersion, int trialDaysLeft, bool isItActivated, DateTime licenseExpiryDate)
+        public AnimatorForm(bool isItTrialVersion, int trialDaysLeft, bool isItActivated, DateTime licenseExpiryDate) : base("SectionBox Animator", 430, 330)
         {
-            Text = "SectionBox Animator";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterScreen;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ClientSize = new Size(430, 330);
-
             // Range 0 is the current view, 1 its visible region; directions 1 to 6 in MainCommand's order.
             rangeBox.Items.AddRange(new object[] { "Current view", "Visible region of the current view" });
             rangeBox.SelectedIndex = 0;

@@ -3,18 +3,29 @@ using System.Windows.Forms;
 
 namespace SectionBoxAnimator.Forms
 {
-    // A dialog that says one thing, with an OK button unless it only shows progress.
-    public class MessageForm : Form
+    // A fixed-size dialog in the middle of the screen.
+    public class DialogForm : Form
     {
-        public MessageForm(string title, string message, bool withOkButton = true)
+        public DialogForm(string title, int width, int height)
         {
             Text = title;
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterScreen;
             MaximizeBox = false;
             MinimizeBox = false;
-            ClientSize = new Size(380, withOkButton ? 120 : 70);
-            Controls.Add(new Label { Text = message, Location = new Point(15, 15), Size = new Size(350, 50) });
+            ClientSize = new Size(width, height);
+        }
+    }
+
+    // A dialog that says one thing, with an OK button unless it only shows progress.
+    public class MessageForm : DialogForm
+    {
+        protected readonly Label messageLabel;
+
+        public MessageForm(string title, string message, bool withOkButton = true) : base(title, 380, withOkButton ? 120 : 70)
+        {
+            messageLabel = new Label { Name = "messageLabel", Text = message, Location = new Point(15, 15), Size = new Size(350, 50) };
+            Controls.Add(messageLabel);
             if (withOkButton)
             {
                 var okButton = new Button { Name = "okButton", Text = "OK", DialogResult = DialogResult.OK, Location = new Point(290, 80) };
