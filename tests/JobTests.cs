@@ -18,11 +18,8 @@ namespace SectionBoxAnimator.Tests
     [Collection("host")]
     public class JobTests
     {
-        private readonly HostFixture fixture;
-
-        public JobTests(HostFixture fixture)
+        public JobTests()
         {
-            this.fixture = fixture;
             ClearState();
         }
 
