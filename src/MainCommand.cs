@@ -223,6 +223,7 @@ namespace SectionBoxAnimator
 
                         var createTodayinComputerIsSpoilled = new ParamFolderInitiate();
                         createTodayinComputerIsSpoilled.createTxt75f0bf0c(todayInComputerIsSpoilledString);
+                        todayInComputerIsSpoilled = DateOperations.openUpDate(todayInComputerIsSpoilledString);
                     }
 
 

@@ -50,7 +50,7 @@ namespace SectionBoxAnimator.Tests
         }
 
         // Runs the command as the host does; each step answers the next dialog, which must be of
-        // the step's type. Returns the result, the message and what the host's dialogs printed.
+        // the step's type; any other dialog is closed. Returns the result, the message and what the host's dialogs printed.
         public static (Result result, string message, string printed) Run(ExternalCommandData commandData, params (Type form, Action<Form> answer)[] steps)
         {
             var remaining = new Queue<(Type form, Action<Form> answer)>(steps);
@@ -61,6 +61,10 @@ namespace SectionBoxAnimator.Tests
                 if (open != null && remaining.Count > 0 && remaining.Peek().form == open.GetType())
                 {
                     remaining.Dequeue().answer(open);
+                }
+                else if (open != null)
+                {
+                    open.Close(); // a dialog the script does not expect next: close it so that the test fails, not hangs
                 }
             };
             TextWriter console = Console.Out;

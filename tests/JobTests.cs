@@ -111,6 +111,17 @@ namespace SectionBoxAnimator.Tests
 
             Assert.Equal(Result.Succeeded, run.result);
             Assert.Equal("Trial version: 7 days left.", info);
+
+            // Days left count from today, not from the stored last run.
+            DateTime today = DateTime.UtcNow.Date;
+            WriteTrialState(today.AddDays(-3), today.AddDays(4), today.AddDays(-3), DeviceIdOperations.machineIdShortString(Helpers.ComputerName()));
+            string status = null;
+            Run(Program.BuildModel(), (typeof(AnimatorForm), form =>
+            {
+                status = Find<Label>(form, "statusLabel").Text;
+                form.Close();
+            }));
+            Assert.Equal("Trial version: 4 days left", status);
         }
 
         [Fact]
@@ -119,7 +130,7 @@ namespace SectionBoxAnimator.Tests
             string device = DeviceIdOperations.machineIdShortString(Helpers.ComputerName());
             DateTime today = DateTime.UtcNow.Date;
 
-            WriteTrialState(today.AddDays(-10), today.AddDays(-3), today, device);
+            WriteTrialState(today.AddDays(-10), today.AddDays(-3), today.AddDays(-4), device);
             Assert.Equal(Result.Failed, Run(Program.BuildModel(), (typeof(TrialHasEnded), Click("okButton"))).result);
             Assert.Empty(StoredState());
 
