@@ -71,6 +71,7 @@ namespace SectionBoxAnimator
                 buttonWithSplit.ToolTip = message;
                 buttonWithSplit.ToolTipImage = largeImage2;
 
+                buttonWithSplit.SetContextualHelp(contextHelp);
             }
 
                 return Result.Succeeded;

@@ -380,7 +380,7 @@ namespace SectionBoxAnimator
 
                 if (AF.isCreateClicked == false) { return Result.Failed; }
 
-                var waitingForm = new Forms.WaitingForm
+                using var waitingForm = new Forms.WaitingForm
                 {
                 };
                 waitingForm.Show();
@@ -445,7 +445,7 @@ namespace SectionBoxAnimator
                     animationBoundingBoxes = SBox.AnimationPositionsMin0toMin1(sliceCount);
                 }
 
-                TransactionGroup tg = new TransactionGroup(rvtDoc);
+                using TransactionGroup tg = new TransactionGroup(rvtDoc);
 
                 tg.Start("SB Animator");
 

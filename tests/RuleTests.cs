@@ -127,5 +127,35 @@ namespace SectionBoxAnimator.Tests
                 }
             }
         }
+
+        [Fact]
+        public void GifCreator_FreesEachFrameItReads()
+        {
+            // ImageMagick counts the pixels of every live image against its memory limit: twelve
+            // 400x200 frames fit in 6 MB only if each frame read for resizing is freed.
+            string folder = Path.Combine(Path.GetTempPath(), "sectionbox-gif-memory-test");
+            Directory.CreateDirectory(folder);
+            var paths = new List<string>();
+            using (var frame = new MagickImage(MagickColors.Red, 400, 200))
+            {
+                for (int i = 0; i < 12; i++)
+                {
+                    paths.Add(Path.Combine(folder, i + ".png"));
+                    frame.Write(paths[i], MagickFormat.Png);
+                }
+            }
+            ulong memory = ResourceLimits.Memory, disk = ResourceLimits.Disk;
+            ResourceLimits.Memory = 6000000;
+            ResourceLimits.Disk = 0;
+            try
+            {
+                myGifCreator.Create(paths, folder, Path.Combine(folder, "out.gif"), 10);
+            }
+            finally
+            {
+                ResourceLimits.Memory = memory;
+                ResourceLimits.Disk = disk;
+            }
+        }
     }
 }

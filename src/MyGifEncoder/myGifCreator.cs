@@ -18,7 +18,7 @@ namespace SectionBoxAnimator.MyGifEncoder
                 var count = 0;
                 foreach (var item in imageFilePaths)
                 {
-                    var image = new MagickImage(item);
+                    using var image = new MagickImage(item);
 
                     if (count == 0)
                     {

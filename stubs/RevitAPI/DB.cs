@@ -125,7 +125,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class TransactionGroup
+    public class TransactionGroup : IDisposable
     {
         public TransactionGroup(Document document)
         {
@@ -136,6 +136,10 @@ namespace Autodesk.Revit.DB
         }
 
         public void Assimilate()
+        {
+        }
+
+        public void Dispose()
         {
         }
     }
