@@ -21,7 +21,7 @@ namespace SectionBoxAnimator
             DirectoryInfo parent = Directory.GetParent(thisAssemblyPath);
             string directory = parent.FullName;
             string iconSourcePath = directory + "\\Resources\\icon.png";
-            string iconSourcePath2 = directory + "\\Resources\\toolTip.png";
+            string toolTipSourcePath = directory + "\\Resources\\toolTip.png";
 
             PushButtonData SectionBoxAnimatorBtn = new PushButtonData("SBAnimator", "SectionBox" + Environment.NewLine + "Animator", thisAssemblyPath, "SectionBoxAnimator.MainCommand" );
 
@@ -30,8 +30,8 @@ namespace SectionBoxAnimator
             Uri uriImage = new Uri(iconSourcePath);
             BitmapImage largeImage = new BitmapImage(uriImage);
 
-            Uri uriImage2 = new Uri(iconSourcePath2);
-            BitmapImage largeImage2 = new BitmapImage(uriImage2);
+            Uri uriToolTipImage = new Uri(toolTipSourcePath);
+            BitmapImage toolTipImage = new BitmapImage(uriToolTipImage);
 
             string helpURL = "https://www.addin-guides.example/sectionbox-animator-guide";
             ContextualHelp contextHelp = new ContextualHelp(ContextualHelpType.Url, helpURL);
@@ -52,26 +52,24 @@ namespace SectionBoxAnimator
                 RibbonPanel mainPanel = application.CreateRibbonPanel("Gif Animator");
 
                 // Add a new button
-                var buttonWithSplit = mainPanel.AddItem(SectionBoxAnimatorBtn) as PushButton;
+                var pushButton = mainPanel.AddItem(SectionBoxAnimatorBtn) as PushButton;
 
-                buttonWithSplit.LargeImage = largeImage;
-                buttonWithSplit.ToolTip = message;
-                buttonWithSplit.ToolTipImage = largeImage2;
+                pushButton.LargeImage = largeImage;
+                pushButton.ToolTip = message;
+                pushButton.ToolTipImage = toolTipImage;
 
-                buttonWithSplit.SetContextualHelp(contextHelp);
+                pushButton.SetContextualHelp(contextHelp);
             }
             else
             {
                 // use existed ribbon panel
-                var thisRibbonPanel = ribbonPanel;
-
                 // Add a new button
-                var buttonWithSplit = thisRibbonPanel.AddItem(SectionBoxAnimatorBtn) as PushButton;
-                buttonWithSplit.LargeImage = largeImage;
-                buttonWithSplit.ToolTip = message;
-                buttonWithSplit.ToolTipImage = largeImage2;
+                var pushButton = ribbonPanel.AddItem(SectionBoxAnimatorBtn) as PushButton;
+                pushButton.LargeImage = largeImage;
+                pushButton.ToolTip = message;
+                pushButton.ToolTipImage = toolTipImage;
 
-                buttonWithSplit.SetContextualHelp(contextHelp);
+                pushButton.SetContextualHelp(contextHelp);
             }
 
                 return Result.Succeeded;
