@@ -35,16 +35,16 @@ namespace SectionBoxAnimator
             XYZ min = this.view.GetSectionBox().Min;
             XYZ max = this.view.GetSectionBox().Max;
 
-            XYZ min2 = new XYZ(min.X, min.Y, max.Z);
-            XYZ min3 = new XYZ(max.X, min.Y, min.Z);
-            XYZ min4 = new XYZ(max.X, min.Y, max.Z);
+            XYZ min1 = new XYZ(min.X, min.Y, max.Z);
+            XYZ min2 = new XYZ(max.X, min.Y, min.Z);
+            XYZ min3 = new XYZ(max.X, min.Y, max.Z);
 
 
             List<XYZ> boxCorners = new List<XYZ>();
             boxCorners.Add(min);
+            boxCorners.Add(min1);
             boxCorners.Add(min2);
             boxCorners.Add(min3);
-            boxCorners.Add(min4);
             return boxCorners;
         }
 
@@ -54,16 +54,16 @@ namespace SectionBoxAnimator
             XYZ min = this.view.GetSectionBox().Min;
             XYZ max = this.view.GetSectionBox().Max;
 
-            XYZ max0 = new XYZ(max.X, max.Y, min.Z);
+            XYZ max1 = new XYZ(max.X, max.Y, min.Z);
             XYZ max2 = new XYZ(min.X, max.Y, max.Z);
-            XYZ max1 = new XYZ(min.X, max.Y, min.Z);
+            XYZ max3 = new XYZ(min.X, max.Y, min.Z);
 
 
             List<XYZ> boxCorners = new List<XYZ>();
             boxCorners.Add(max);
-            boxCorners.Add(max0);
-            boxCorners.Add(max2);
             boxCorners.Add(max1);
+            boxCorners.Add(max2);
+            boxCorners.Add(max3);
             return boxCorners;
         }
 
