@@ -398,7 +398,6 @@ namespace SectionBoxAnimator
                 }
 
 
-                string folderToGif = folder;
                 string outputgif = AF.OutputGifPath;
                 int sliceCount = AF.SliceCount;
                 int gifPxSize = AF.gifPxSize;
@@ -459,7 +458,7 @@ namespace SectionBoxAnimator
 
                         if (num == 0)
                         {
-                            string imagePathSpecific0 = folderToGif + "image" + num.ToString() + ".png";
+                            string imagePathSpecific0 = folder + "image" + num.ToString() + ".png";
                             rvtDoc.ExportImage(RevitImageExportClass.ImageExportOption(gifPxSize, imagePathSpecific0, rangeEnum));
                             pathnames.Add(imagePathSpecific0);
                             num++;
@@ -468,7 +467,7 @@ namespace SectionBoxAnimator
                         else
                         {
                             setAnimate.Start();
-                            string imagePathSpecific = folderToGif + "image" + num.ToString() + ".png";
+                            string imagePathSpecific = folder + "image" + num.ToString() + ".png";
                             curView.SetSectionBox(box);
                             rvtDoc.ExportImage(RevitImageExportClass.ImageExportOption(gifPxSize, imagePathSpecific, rangeEnum));
                             pathnames.Add(imagePathSpecific);
@@ -479,7 +478,7 @@ namespace SectionBoxAnimator
                         }
                     }
                 }
-                string imagePath = folderToGif + "imagelast" + num.ToString() + ".png";
+                string imagePath = folder + "imagelast" + num.ToString() + ".png";
 
                 rvtDoc.ExportImage(RevitImageExportClass.ImageExportOption(gifPxSize, imagePath, rangeEnum));
                 pathnames.Add(imagePath);
@@ -502,8 +501,7 @@ namespace SectionBoxAnimator
 
 
 
-                var folderToDelete = parent.FullName + "\\Resources\\Temp\\";
-                DirectoryInfo di2 = new DirectoryInfo(folderToDelete);
+                DirectoryInfo di2 = new DirectoryInfo(folder);
 
                 foreach (FileInfo file in di2.GetFiles())
                 {
