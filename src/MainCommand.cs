@@ -357,7 +357,7 @@ namespace SectionBoxAnimator
 
                 AnimatorForm AF = new AnimatorForm(IsItTrialVersion,trialDaysLeft,IsItActivated, licenseExpiryDate);
 
-                AF.revitUserAddinDateFolderPath = userAddinFolder;
+                AF.revitUserAddinDataFolderPath = userAddinFolder;
                 AF.sectionBox = curView.GetSectionBox();
 
 

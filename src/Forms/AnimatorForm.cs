@@ -8,7 +8,7 @@ namespace SectionBoxAnimator.Forms
 {
     public class AnimatorForm : DialogForm
     {
-        public string revitUserAddinDateFolderPath;
+        public string revitUserAddinDataFolderPath;
         public BoundingBoxXYZ sectionBox;
 
         public bool isCreateClicked = false;
@@ -75,7 +75,7 @@ namespace SectionBoxAnimator.Forms
 
         private void BrowseOutput()
         {
-            using (var dialog = new SaveFileDialog { Filter = "GIF (*.gif)|*.gif", DefaultExt = "gif", InitialDirectory = revitUserAddinDateFolderPath })
+            using (var dialog = new SaveFileDialog { Filter = "GIF (*.gif)|*.gif", DefaultExt = "gif", InitialDirectory = revitUserAddinDataFolderPath })
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
