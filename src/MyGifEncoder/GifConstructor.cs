@@ -24,7 +24,7 @@ namespace SectionBoxAnimator.MyGifEncoder
         /// <summary>
         /// Taken from the first file's last byte and written once, after all frames.
         /// </summary>
-        byte TerminaterBlock;
+        byte TerminatorBlock;
 
         /// <summary>
         /// Milliseconds. The encoder stores it in hundredths of a second.
@@ -43,15 +43,13 @@ namespace SectionBoxAnimator.MyGifEncoder
         public List<byte> PeelFirstGif(string GifPath)
         {
             //GIFのファイル名を渡してbyte配列に変換
-            MemoryStream ms = new MemoryStream(File.ReadAllBytes(GifPath));
-
-            var binary = ms.ToArray();
+            var binary = File.ReadAllBytes(GifPath);
 
             //GIFの内容がList<byte>に格納される
             List<byte> gifBytes = new List<byte>(binary);
 
             //終端ブロックを保持
-            TerminaterBlock = gifBytes[gifBytes.Count - 1];
+            TerminatorBlock = gifBytes[gifBytes.Count - 1];
 
             //最後尾の終端ブロックを除去
             gifBytes.RemoveAt(binary.Length - 1);
@@ -73,9 +71,7 @@ namespace SectionBoxAnimator.MyGifEncoder
         public List<byte> PeelNGif(string GifPath)
         {
             //GIFのファイル名を渡してbyte配列に変換
-            MemoryStream ms = new MemoryStream(File.ReadAllBytes(GifPath));
-
-            var binary = ms.ToArray();
+            var binary = File.ReadAllBytes(GifPath);
 
             //GIFの内容がList<byte>に格納される
             List<byte> gifBytes = new List<byte>(binary);
@@ -120,7 +116,7 @@ namespace SectionBoxAnimator.MyGifEncoder
                 }
             }
             //全てのGIFを連結し終わった後、終端ブロックを結合
-            GifBufferList.Add(TerminaterBlock);
+            GifBufferList.Add(TerminatorBlock);
         }
         //GraphicsControlExtensionバッファの作成
         //次のGIFまでの秒数を記録する
